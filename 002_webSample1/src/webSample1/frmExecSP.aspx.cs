@@ -72,7 +72,7 @@ namespace webSample1
 
                 ebQuery Query1 = new ebQuery(Global.Credentials);
 
-                if (Global.Credentials.ObtainDBType()== DataBaseType.MSSQLServer)
+                if (Global.Credentials.ObtainDBType()== DataBaseType.MSSQL)
                 {
                     Query1.AddSQL("SELECT TOP 5 personID, lastname, firstname, birthdate, civilstateID FROM person order by personID desc");
                 }

@@ -90,7 +90,7 @@ namespace webSample1
                 txtResult.Text = "New person inserted, the new personID = " + P1.Identity.ToString();
 
                 ebQuery Query1 = new ebQuery(Global.Credentials);
-                if (Global.Credentials.ObtainDBType() == DataBaseType.MSSQLServer)
+                if (Global.Credentials.ObtainDBType() == DataBaseType.MSSQL)
                 {
                     Query1.AddSQL("SELECT TOP 5 personID, lastname, firstname, birthdate, civilstateID FROM person order by personID desc");
                 }

@@ -34,7 +34,7 @@ namespace webSample1
 				ebQuery Query1 = new ebQuery(Global.Credentials);
                 DataBaseType Connect1 = Global.Credentials.ObtainDBType();
 
-                if (Connect1 != DataBaseType.MSSQLServer)
+                if (Connect1 != DataBaseType.MSSQL)
                 {
                     Query1.AddSQL("SELECT personID, concat(lastname , ' ' , firstname) AS Name FROM Person ");
                 }

@@ -200,7 +200,7 @@ namespace EasyBuildSQL
                 if (fReturnIDENTITY)
                 {   
                     DataReader.Read();
-                    fIdentity = (int)DataReader[0];
+                    fIdentity = ebField.AsInteger(DataReader[0]);
                 }
                 return DataReader;
             }
