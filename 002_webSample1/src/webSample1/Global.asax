@@ -1,0 +1,1 @@
+<%@ Application Inherits="webSample1.Global" %>
