@@ -36,7 +36,7 @@ namespace webSample1
 
                 if (Connect1 != DataBaseType.MSSQL)
                 {
-                    Query1.AddSQL("SELECT personID, concat(lastname , ' ' , firstname) AS Name FROM Person ");
+                    Query1.AddSQL("SELECT personID, concat(lastname , ' ' , firstname) AS Name FROM person ");
                 }
                 else
                 {
