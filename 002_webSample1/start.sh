@@ -7,6 +7,7 @@ site="$here/src/webSample1"
 bash "$here/db/setup.sh"
 dotnet build "$site/webSample1.csproj"
 run="$(mktemp -d)"
+chmod 755 "$run"  # nginx's worker (nobody) writes large request and response bodies under it
 sed "s#@SITE@#$site#" "$here/nginx.conf" > "$run/nginx.conf"
 fastcgi-mono-server4 --socket=tcp:127.0.0.1:9000 --root="$site" --applications=/:. &
 servers=$!

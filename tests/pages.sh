@@ -12,7 +12,7 @@ for i in $(seq 180); do
   curl -sf -o /dev/null "$site/Default.aspx" && break
   sleep 1
 done
-printf '\xff\xd8\xff\xe0 smoke test photo \x00\x01\x02' > "$work/photo.jpg"
+{ printf '\xff\xd8\xff\xe0'; head -c 100000 /dev/urandom; } > "$work/photo.jpg"  # past nginx's in-memory body buffers
 passed=0 failed=0
 
 get() {
