@@ -54,7 +54,8 @@ public static class BlobSQL
 	{
 		if (Stream.Length > 0)
 		{
-			BinaryReader Reader = new BinaryReader(Stream);
+			Stream.Position = 0;
+			BinaryReader Reader = new BinaryReader(Stream, System.Text.Encoding.UTF8, true);
 			byte[] ArrayData = Reader.ReadBytes((int)Stream.Length);
 			Reader.Close();
 			return ArrayData;
@@ -71,7 +72,8 @@ public static class BlobSQL
 	{
 		if (Stream.Length > 0)
 		{
-			BinaryReader Reader = new BinaryReader(Stream);
+			Stream.Position = 0;
+			BinaryReader Reader = new BinaryReader(Stream, System.Text.Encoding.UTF8, true);
 			byte[] ArrayData = Reader.ReadBytes((int)Stream.Length);
 			Reader.Close();
 			return ArrayData;

@@ -57,7 +57,7 @@ namespace EasyBuildSQL
 			}
 			else
 			{
-				fCondition.AppendLine(Clause);
+				fCondition.AppendLine().Append(Clause);
 			}
 		}
 		

@@ -64,6 +64,11 @@ namespace EasyBuildSQL
 		public virtual void AddValue(string Field, object Value)
 		{
 			string Parameter = string.Empty;
+			if (Value == null)
+			{
+				AddNULL(Field);
+				return;
+			}
 			if (Value.GetType().IsEnum)
 			{
 				Parameter = Convert.ToInt64(Value).ToString();
@@ -78,13 +83,15 @@ namespace EasyBuildSQL
 					case "int64":
 					case "short":
 					case "long":
-					case "ulong":
-					case "ushort":
+					case "uint64":
+					case "uint32":
+					case "uint16":
 					case "float":
 					case "single":
 					case "double":
+					case "decimal":
 					case "byte":
-						Parameter = Value.ToString();
+						Parameter = Convert.ToString(Value, System.Globalization.CultureInfo.InvariantCulture);
 						break;
 					case "datetime":
 						DateTime Fecha = (DateTime)Value;

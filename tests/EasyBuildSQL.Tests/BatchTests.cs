@@ -58,12 +58,29 @@ namespace EasyBuildSQL.Tests
         }
 
         [Fact]
-        public void OpenDataSetGivesTheNewIdentity()
+        public void OpenDataSetGivesTheNewIdentityAfterTheRowsAskedFor()
         {
             string LastName = Sample1.UniqueName();
             ebBATCH Batch = PersonBatch(LastName);
-            Assert.True(Batch.OpenDataSet() != null, Batch.ErrorSQL);
+            Batch.AddSQL("SELECT country_name FROM country WHERE countryID = 2;");
+            DataSet DS = Batch.OpenDataSet();
+            Assert.True(DS != null, Batch.ErrorSQL);
+            Assert.Equal("Peru", DS.Tables[0].Rows[0][0]);
             Assert.Equal(LastName, Sample1.Row("SELECT lastname FROM person WHERE personID = ?ID", Batch.Identity)[0]);
+        }
+
+        [Fact]
+        public void UpdateJoinsItsConditionClauses()
+        {
+            int PersonID = Sample1.NewPerson(Sample1.UniqueName());
+            ebBATCH Batch = new ebBATCH(Sample1.Credentials);
+            DataUPDATE Update = Batch.Update("person");
+            Update.AddField("firstname", DbType.String, "Both");
+            Update.AddCondition("personID = " + PersonID);
+            Update.AddCondition("AND civilstateID IS NULL");
+            Update.Finish();
+            Assert.True(Batch.Execute(), Batch.ErrorSQL);
+            Assert.Equal("Both", Sample1.Row("SELECT firstname FROM person WHERE personID = ?ID", PersonID)[0]);
         }
 
         [Fact]

@@ -53,10 +53,13 @@ namespace EasyBuildSQL.Tests
             Assert.Equal(DBNull.Value, Person["details"]);
 
             ebUPDATE Update = new ebUPDATE("person", Sample1.Credentials);
-            Update.AddBLOB("photo", new MemoryStream(new byte[] { 5, 6 }));
+            MemoryStream Written = new MemoryStream();
+            Written.Write(new byte[] { 5, 6 }, 0, 2);
+            Update.AddBLOB("photo", Written);
             Update.Condition = "personID = " + Insert.Identity;
             Assert.True(Update.Execute(), Update.ErrorSQL);
             Assert.Equal(new byte[] { 5, 6 }, Sample1.Row("SELECT photo FROM person WHERE personID = ?ID", Insert.Identity)[0]);
+            Assert.Equal(new byte[] { 5, 6 }, BlobSQL.LoadFromStream(Written));
         }
 
         [Fact]
@@ -98,6 +101,8 @@ namespace EasyBuildSQL.Tests
         [Fact]
         public void AddValueWritesLiteralsByTypeAndRefusesOthers()
         {
+            System.Globalization.CultureInfo Culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("es-ES");
             MySqlCommand Command = new MySqlCommand();
             DataINSERT Insert = new DataINSERT(Command, DataBaseType.MySQL, "t");
             Insert.AddValue("i", 5);
@@ -106,14 +111,18 @@ namespace EasyBuildSQL.Tests
             Insert.AddValue("d", new DateTime(2001, 2, 3, 4, 5, 6));
             Insert.AddValue("s", "text");
             Insert.AddValue("c", 'x');
+            Insert.AddValue("u", 7u);
+            Insert.AddValue("m", 1.5m);
+            Insert.AddValue("f", 2.25);
             Insert.AddGETDATE("g");
-            Assert.Throws<InvalidCastException>(() => Insert.AddValue("m", 1.5m));
+            Assert.Throws<InvalidCastException>(() => Insert.AddValue("x", Guid.Empty));
             Insert.ReturnIDENTITY = true;
             Insert.Finish();
-            Assert.Equal(string.Join(Environment.NewLine, "INSERT INTO t", "(i,e,b,d,s,c,g)",
-                " VALUES (5,1,1,'2001-02-03 04:05:06',?s,?c,CURRENT_TIMESTAMP);", MySQL.ReturnIDENTITY, ""), Insert.SentenceSQL);
+            Assert.Equal(string.Join(Environment.NewLine, "INSERT INTO t", "(i,e,b,d,s,c,u,m,f,g)",
+                " VALUES (5,1,1,'2001-02-03 04:05:06',?s,?c,7,1.5,2.25,CURRENT_TIMESTAMP);", MySQL.ReturnIDENTITY, ""), Insert.SentenceSQL);
             Assert.Equal("text", Command.Parameters["S"].Value);
             Assert.Equal(DbType.AnsiStringFixedLength, Command.Parameters["C"].DbType);
+            System.Threading.Thread.CurrentThread.CurrentCulture = Culture;
         }
     }
 }

@@ -25,6 +25,8 @@ namespace EasyBuildSQL.Tests
             Assert.False(Query.Execute());
             Assert.StartsWith(MSSQL.BEGIN_TRANSACTION, Query.SQL);
             Assert.EndsWith(MSSQL.COMMIT, Query.SQL);
+            Assert.False(Query.Execute());
+            Assert.EndsWith("DELETE FROM person" + Environment.NewLine + MSSQL.COMMIT, Query.SQL);
         }
 
         [Fact]

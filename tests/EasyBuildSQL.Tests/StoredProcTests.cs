@@ -75,6 +75,7 @@ namespace EasyBuildSQL.Tests
 
             SP = new ebStoredProc("UpdatePhoto", Sample1.Credentials);
             SP.AddParameter("PERSONID", DbType.Int32).Value = PersonID;
+            Assert.False(new ebStoredProc("UpdatePhoto", Sample1.Credentials).AddParameterBLOB("PHOTO", "/no/such/photo.jpg"));
             Assert.False(SP.AddParameterBLOB("PHOTO", ""));
             Assert.True(SP.Execute(), SP.ErrorSQL);
             Assert.Equal(DBNull.Value, Sample1.Row("SELECT photo FROM person WHERE personID = ?ID", PersonID)[0]);

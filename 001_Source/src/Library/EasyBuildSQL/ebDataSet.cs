@@ -130,7 +130,7 @@ namespace EasyBuildSQL
             else  
             {
                 byte[] Blob=BlobSQL.LoadFromFile(FileName);
-                if (Blob.Length>0)		
+                if (Blob != null && Blob.Length>0)		
                 {
                     parameter.Value = Blob;
 				    Ok = true;

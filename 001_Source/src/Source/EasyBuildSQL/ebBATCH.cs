@@ -233,7 +233,7 @@ namespace EasyBuildSQL
 
                 if (fReturnIDENTITY)
                 {
-                    DataRow fila = Datos.Tables[0].Rows[0];
+                    DataRow fila = Datos.Tables[Datos.Tables.Count - 1].Rows[0];
                     fIdentity = ebField.AsInteger(fila["NEWRECORD"]);
                 }
                 fConnection.Close();

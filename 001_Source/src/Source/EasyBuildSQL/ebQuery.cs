@@ -35,7 +35,7 @@ namespace EasyBuildSQL
         {
             if (fSQL != null)
             {
-                if (fUseTransaction)
+                if (fUseTransaction && String.IsNullOrEmpty(fCommand.CommandText)) //el COMMIT se agrega solo en la primera ejecución
                 {
                     switch (fDBType)
                     {
