@@ -47,6 +47,24 @@ check() {
   passed=$((passed + 1))
 }
 
+# same_connections NAME COMMAND...: the site holds no more connections to sample1 after COMMAND than before it
+same_connections() {
+  local name=$1 before after
+  shift
+  before=$(connections)
+  "$@"
+  after=$(connections)
+  if [ "$after" -le "$before" ]; then echo "ok   $name"; passed=$((passed + 1)); else
+    echo "FAIL $name: $before connections before, $after after"; failed=$((failed + 1)); fi
+}
+connections() {
+  mysql -N -e "SELECT COUNT(*) FROM information_schema.PROCESSLIST WHERE USER = 'sample1'"
+}
+thrice() {
+  local i
+  for i in 1 2 3; do "$@" > /dev/null; done
+}
+
 get Default.aspx
 post Default.aspx -F txtServer=localhost -F txtDatabase=sample1 -F txtUsername=sample1 -F txtPassword=sample1 \
   -F cboDBType=MySQL -F btnConnect=Connect
@@ -72,6 +90,8 @@ check "frmExecSP: NewPerson" 'value="New record inserted, PersonID = ' '<td>Exec
 get frmReadRecordFromSP.aspx
 post frmReadRecordFromSP.aspx -F cboCountry=1 -F cboAddressType=1 -F cboCivilState=1 -F btnRead=Read
 check "frmReadRecordFromSP: reader" 'value="The first person encountered was in the record: 1"' 'value="Juan"'
+same_connections "frmReadRecordFromSP: a reader with no rows is closed" thrice post frmReadRecordFromSP.aspx \
+  -F cboCountry=3 -F cboAddressType=2 -F cboCivilState=1 -F btnRead=Read
 
 get frmSPWithParamBLOB.aspx
 post frmSPWithParamBLOB.aspx -F cboPerson=1 -F "FileUpload1=@$work/photo.jpg;type=image/jpeg" -F btnInsertImage=Update
@@ -79,6 +99,8 @@ check "frmSPWithParamBLOB: UpdatePhoto" 'value="Photo Updated"' 'src="photo.jpg"
 curl -s -o "$work/page.html" "$site/photo.jpg"
 if cmp -s "$work/page.html" "$work/photo.jpg"; then check "frmSPWithParamBLOB: photo read back"; else
   echo "FAIL frmSPWithParamBLOB: photo read back"; failed=$((failed + 1)); fi
+get frmSPWithParamBLOB.aspx
+same_connections "frmSPWithParamBLOB: the photo's reader is closed" thrice post frmSPWithParamBLOB.aspx -F cboPerson=1 -F Button1=View
 
 get frmInsertSQL.aspx
 post frmInsertSQL.aspx -F txtFirstName=Smoke -F txtLastName=InsertSQL -F cboCivilState=1 -F txtComments=Comments \
@@ -86,6 +108,8 @@ post frmInsertSQL.aspx -F txtFirstName=Smoke -F txtLastName=InsertSQL -F cboCivi
 check "frmInsertSQL: ebINSERT" 'value="New person inserted, the new personID = ' '<td>InsertSQL</td>'
 
 get frmUpdateSQL.aspx
+post frmUpdateSQL.aspx -F txtStreet=x -F txtCity=y -F cboCountry=1 -F txtPhone= -F txtFax= -F btnUpdate=Update
+check "frmUpdateSQL: Update asks for a row first" 'value="Select a record to update"'
 post frmUpdateSQL.aspx -F __EVENTTARGET=GridView1 -F '__EVENTARGUMENT=Select$0'
 check "frmUpdateSQL: select an address" 'value="Av. Amazonas 100"'
 post frmUpdateSQL.aspx -F 'txtStreet=Smoke street 9' -F txtCity=Quito -F cboCountry=1 -F txtPhone=123 -F txtFax= \

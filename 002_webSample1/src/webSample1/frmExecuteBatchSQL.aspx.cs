@@ -104,7 +104,7 @@ namespace webSample1
             }
             else
             {
-                string Path1 = System.IO.Path.Combine(MapPath("."), "photoUpload.jpg");
+                string Path1 = System.IO.Path.Combine(MapPath("."), "photoUpload" + Guid.NewGuid().ToString("N") + ".jpg");
                 if (System.IO.File.Exists(Path1) == true)
                 {
                     System.IO.File.Delete(Path1);
@@ -113,6 +113,7 @@ namespace webSample1
                 FileUpload1.SaveAs(Path1);
 
                 P1.AddBLOB("photo", Path1);
+                System.IO.File.Delete(Path1);
 
             }
 

@@ -69,7 +69,7 @@ namespace webSample1
             else
 	        {
 
-                string Path1= System.IO.Path.Combine(MapPath("."),"photoUpload.jpg");
+                string Path1= System.IO.Path.Combine(MapPath("."), "photoUpload" + Guid.NewGuid().ToString("N") + ".jpg");
                 if (System.IO.File.Exists(Path1) == true)
                 {
                     System.IO.File.Delete(Path1);
@@ -78,6 +78,7 @@ namespace webSample1
                 FileUpload1.SaveAs(Path1);
 
                 P1.AddBLOB("photo", Path1);
+                System.IO.File.Delete(Path1);
 
 	        }
 

@@ -117,6 +117,10 @@ namespace webSample1
                 }
 
             }
+            else
+            {
+                R1.Close();
+            }
 
         }
 	}

@@ -90,6 +90,7 @@ namespace webSample1
                     }
 
                 }
+                R1.Close();
 
             }
 
@@ -107,7 +108,7 @@ namespace webSample1
             else
 	        {
 
-                string Path1= System.IO.Path.Combine(MapPath("."),"photoUpload.jpg");
+                string Path1= System.IO.Path.Combine(MapPath("."), "photoUpload" + Guid.NewGuid().ToString("N") + ".jpg");
                 if (System.IO.File.Exists(Path1) == true)
                 {
                     System.IO.File.Delete(Path1);
@@ -123,6 +124,7 @@ namespace webSample1
                 SP1.AddParameter("PERSONID", DbType.Int32).Value = int.Parse(cboPerson.SelectedValue);
 
                 SP1.AddParameterBLOB("PHOTO", Path1);
+                System.IO.File.Delete(Path1);
 
                 if (SP1.Execute() == false)
                 {

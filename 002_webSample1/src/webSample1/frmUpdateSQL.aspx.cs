@@ -69,6 +69,8 @@ namespace webSample1
                 txtCity.Text = string.Empty;
                 txtPhone.Text = string.Empty;
                 txtFax.Text = string.Empty;
+                if (qds != null)
+                    qds.Close();
             }
         }
 
@@ -103,15 +105,21 @@ namespace webSample1
             }
             else
             {
-                string path = System.IO.Path.Combine(MapPath("."), "MapUpload.jpg");
+                string path = System.IO.Path.Combine(MapPath("."), "MapUpload" + Guid.NewGuid().ToString("N") + ".jpg");
                 if(System.IO.File.Exists(path))
                     System.IO.File.Delete(path);
                 //upload file
                 FileUpload1.SaveAs(path);
                 u.AddBLOB("map", path);
+                System.IO.File.Delete(path);
             }
             
             var row = GridView1.SelectedRow;
+            if (row == null)
+            {
+                txtResult.Text = "Select a record to update";
+                return;
+            }
             int id = int.Parse(row.Cells[1].Text);
             u.Condition = string.Format("addressID = {0}", id);
             if (u.Execute() == true)
