@@ -80,15 +80,10 @@ namespace EasyBuildSQL
             switch (fDBType)
             {
                 case DataBaseType.MSSQL:
-                    fSQLBatch.AppendLine("SET DATEFORMAT DMY "+
-                                    " SET QUOTED_IDENTIFIER OFF "+
-                                    " SET ANSI_PADDING OFF "+
-                                    " SET ANSI_WARNINGS OFF "+
-                                    " SET XACT_ABORT ON"+
-                                    "\nBEGIN TRANSACTION");
+                    fSQLBatch.AppendLine(MSSQL.BEGIN_TRANSACTION);
                     break;
                 case DataBaseType.MySQL:
-                    fSQLBatch.AppendLine("START TRANSACTION;\n");
+                    fSQLBatch.AppendLine(MySQL.BEGIN_TRANSACTION);
                     break;
             }
         }
@@ -156,13 +151,13 @@ namespace EasyBuildSQL
                 switch (fDBType)
                 {
                     case DataBaseType.MSSQL:
-                        fSQLBatch.AppendLine("DECLARE @NEWRECORD int");
-                        fSQLBatch.AppendLine("SET @NEWRECORD = CAST(scope_identity() AS int)");
-                        fIdentityPhrase = "@NEWRECORD";
+                        fSQLBatch.AppendLine(MSSQL.DeclareIDENTITY);
+                        fSQLBatch.AppendLine(MSSQL.GetIDENTITY);
+                        fIdentityPhrase = MSSQL.IDENTITY_AVAILABLE;
                         break;
                     case DataBaseType.MySQL:
-                        fSQLBatch.AppendLine("SET @ID_NEWRECORD = LAST_INSERT_ID();");
-                        fIdentityPhrase = "@ID_NEWRECORD";
+                        fSQLBatch.AppendLine(MySQL.GetIDENTITY);
+                        fIdentityPhrase = MySQL.IDENTITY_AVAILABLE;
                         break;
                 }
                 fIdentityAvailable = true;
@@ -253,18 +248,18 @@ namespace EasyBuildSQL
                 case DataBaseType.MSSQL:
                     if (fReturnIDENTITY)
                     {
-                        fScript.Add("SELECT NEWRECORD = @NEWRECORD");
+                        fScript.Add(MSSQL.ReturnIDENTITYAvailable);
                         fIdentityAvailable = false;
                     }
-                    fScript.Add("\nCOMMIT");
+                    fScript.Add(MSSQL.COMMIT);
                     break;
                 case DataBaseType.MySQL:
                     if (fReturnIDENTITY)
                     {
-                        fScript.Add("SELECT @ID_NEWRECORD AS NEWRECORD;");
+                        fScript.Add(MySQL.ReturnIDENTITYAvailable);
                         fIdentityAvailable = false;
                     }
-                    fScript.Add("\nCOMMIT;");
+                    fScript.Add(MySQL.COMMIT);
                     break;
             }
             fSQLBatch.AppendLine(fScript.SentenceSQL);

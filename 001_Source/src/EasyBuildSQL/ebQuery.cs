@@ -40,10 +40,10 @@ namespace EasyBuildSQL
                     switch (fDBType)
                     {
                         case DataBaseType.MSSQL:
-                            fSQL.Append("\nCOMMIT");
+                            fSQL.Append(MSSQL.COMMIT);
                             break;
                         case DataBaseType.MySQL:
-                            fSQL.Append("\nCOMMIT;");
+                            fSQL.Append(MySQL.COMMIT);
                             break;
                     }
                 }
@@ -84,25 +84,16 @@ namespace EasyBuildSQL
                 switch (fDBType)
                 {
                     case DataBaseType.MSSQL:
-                        fSQL.AppendLine("SET DATEFORMAT DMY "+
-                                        " SET QUOTED_IDENTIFIER OFF "+
-                                        " SET ANSI_PADDING OFF " +
-                                        " SET ANSI_WARNINGS OFF " +
-                                        " SET XACT_ABORT ON" +
-                                        "\nBEGIN TRANSACTION");
+                        fSQL.AppendLine(MSSQL.BEGIN_TRANSACTION);
                         break;
                     case DataBaseType.MySQL:
-                        fSQL.AppendLine("START TRANSACTION;\n");
+                        fSQL.AppendLine(MySQL.BEGIN_TRANSACTION);
                         break;
                 }
             }
             else
                 if(fDBType==DataBaseType.MSSQL)
-                  fSQL.AppendLine("SET DATEFORMAT DMY "+ 
-                                  " SET QUOTED_IDENTIFIER OFF "+ 
-                                  " SET ANSI_PADDING OFF " + 
-                                  " SET ANSI_WARNINGS OFF " +
-                                  " SET XACT_ABORT ON");
+                  fSQL.AppendLine(MSSQL.CONNECTION_OPTIONS);
         }
 
         /// <summary>
