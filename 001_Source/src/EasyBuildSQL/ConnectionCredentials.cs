@@ -26,7 +26,6 @@ namespace EasyBuildSQL
         public DataBaseType ObtainDBType()
         {
             string DBtype = string.Empty;
-            DataBaseType Type= DataBaseType.MSSQL;
             try
             {
                 DBtype = this["DBType"];

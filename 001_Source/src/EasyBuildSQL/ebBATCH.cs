@@ -24,8 +24,6 @@ namespace EasyBuildSQL
         private string fCurrentTableINSERT=null;
         private bool fReturnIDENTITY;
         private int fIdentity;
-        private string fIDENTITY_VALUE = null;
-        private string fIdentityPhrase=null;
         protected bool fIdentityAvailable;
         #endregion
 
@@ -153,11 +151,9 @@ namespace EasyBuildSQL
                     case DataBaseType.MSSQL:
                         fSQLBatch.AppendLine(MSSQL.DeclareIDENTITY);
                         fSQLBatch.AppendLine(MSSQL.GetIDENTITY);
-                        fIdentityPhrase = MSSQL.IDENTITY_AVAILABLE;
                         break;
                     case DataBaseType.MySQL:
                         fSQLBatch.AppendLine(MySQL.GetIDENTITY);
-                        fIdentityPhrase = MySQL.IDENTITY_AVAILABLE;
                         break;
                 }
                 fIdentityAvailable = true;

@@ -195,8 +195,7 @@ namespace EasyBuildSQL
             {
                 fConnection.Open();
                 fCommand.Connection = fConnection.Connection;
-                DbDataReader Datos = fCommand.ExecuteReader(CommandBehavior.CloseConnection);
-                return Datos;
+                return fCommand.ExecuteReader(CommandBehavior.CloseConnection);
             }
             catch (Exception Error)
             {

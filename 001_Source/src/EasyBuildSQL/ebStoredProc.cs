@@ -99,8 +99,7 @@ namespace EasyBuildSQL
             {
                 this.fConnection.Open();
                 this.fCommand.Connection = fConnection.Connection;
-                DbDataReader Datos = fCommand.ExecuteReader(CommandBehavior.CloseConnection);
-                return Datos;
+                return fCommand.ExecuteReader(CommandBehavior.CloseConnection);
             }
             catch (Exception Error)
             {
