@@ -25,7 +25,7 @@ namespace EasyBuildSQL
 		}
 
         /// <summary>
-        /// La sentencia retornar� el valor del campo SERIAL
+        /// La sentencia retornará el valor del campo SERIAL
         /// </summary>
         public bool ReturnIDENTITY
         {
@@ -40,9 +40,9 @@ namespace EasyBuildSQL
         }
 
 		/// <summary>
-		/// A�ade un campo a la sentencia SQL
+		/// Añade un campo a la sentencia SQL
 		/// </summary>
-		/// <param name="Field">Nombre del campo donde se colocar� el valor</param>
+		/// <param name="Field">Nombre del campo donde se colocará el valor</param>
 		/// <param name="Parameter">Valor del campo</param>
 		/// <param name="isLiteral">Indica si el valor es un literal</param>
 		protected override void Add(string Field, string Parameter, bool isLiteral)
@@ -73,7 +73,7 @@ namespace EasyBuildSQL
 		}
 		
 		/// <summary>
-		/// Prepara la clase para la inserci�n de campos en la sentencia SQL
+		/// Prepara la clase para la inserción de campos en la sentencia SQL
 		/// </summary>
 		public override void Initiate()
 		{

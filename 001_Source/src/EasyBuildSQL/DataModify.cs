@@ -6,12 +6,12 @@ using System.IO;
 namespace EasyBuildSQL
 {
     /// <summary>
-    /// Contiene las caracter�sticas de una instrucci�n SQL de inserci�n, actualizaci�n o eliminaci�n de registros en una tabla
+    /// Contiene las características de una instrucción SQL de inserción, actualización o eliminación de registros en una tabla
     /// </summary>
     public abstract class DataModify : SQLSentence
 	{
 		/// <summary>
-		/// Evento. Notifica la finalizaci�n de una instrucci�n SQL
+		/// Evento. Notifica la finalización de una instrucción SQL
 		/// </summary>
 		public event EventHandler Finished;
 
@@ -46,20 +46,20 @@ namespace EasyBuildSQL
 		protected string fTable;
 
         /// <summary>
-        /// Nombre del campo que obtiene el valor asignado en la inserci�n
+        /// Nombre del campo que obtiene el valor asignado en la inserción
         /// </summary>
         public string IdentityValueEnabled { get; set; }
 
         /// <summary>
-        /// Indica si se est� usando IDENTITY()
+        /// Indica si se está usando IDENTITY()
         /// </summary>
         public bool UseIdentityEnabled { get; set; }
 		
 		/// <summary>
-		/// A�ade un campo a la sentencia SQL
-		/// con conversi�n del valor a cadena
+		/// Añade un campo a la sentencia SQL
+		/// con conversión del valor a cadena
 		/// </summary>
-		/// <param name="Field">Nombre del campo donde se colocar� el valor</param>
+		/// <param name="Field">Nombre del campo donde se colocará el valor</param>
 		/// <param name="Value">Valor del campo</param>
 		public virtual void AddValue(string Field, object Value)
 		{
@@ -132,10 +132,10 @@ namespace EasyBuildSQL
 		}
 
 		/// <summary>
-		/// A�ade un campo a la sentencia SQL
-		/// con especificaci�n de si el valor es un literal o no
+		/// Añade un campo a la sentencia SQL
+		/// con especificación de si el valor es un literal o no
 		/// </summary>
-		/// <param name="Field">Nombre del campo donde se colocar� el valor</param>
+		/// <param name="Field">Nombre del campo donde se colocará el valor</param>
 		/// <param name="Parameter">Valor del campo</param>
 		/// <param name="isLiteral">Indica si el valor del campo es un literal</param>
 		protected virtual void Add(string Field, string Parameter, bool isLiteral)
@@ -147,22 +147,22 @@ namespace EasyBuildSQL
 		}
 
 		/// <summary>
-		/// A�ade un campo a la sentencia SQL
+		/// Añade un campo a la sentencia SQL
 		/// </summary>
-		/// <param name="Field">Nombre del campo donde se colocar� el valor</param>
-		/// <param name="Parameter">Par�metro creado en la sentencia SQL</param>
+		/// <param name="Field">Nombre del campo donde se colocará el valor</param>
+		/// <param name="Parameter">Parámetro creado en la sentencia SQL</param>
 		protected virtual void Add(string Field, string Parameter)
 		{
 			Add(Field, Parameter, false);
 		}
 
         /// <summary>
-        /// Indica que la construcci�n de la actualizaci�n de registro ha sido iniciada.
+        /// Indica que la construcción de la actualización de registro ha sido iniciada.
         /// </summary>
 		protected bool fInitiated = false;
 		
 		/// <summary>
-		/// Prepara la clase para asignar nuevos par�metros a la sentencia SQL
+		/// Prepara la clase para asignar nuevos parámetros a la sentencia SQL
 		/// </summary>
 		public virtual void Initiate()
 		{
@@ -170,7 +170,7 @@ namespace EasyBuildSQL
 		}
 		
 		/// <summary>
-		/// Finaliza la construcci�n de la sentencia SQL
+		/// Finaliza la construcción de la sentencia SQL
 		/// </summary>
 		public virtual void Finish()
 		{
@@ -184,13 +184,13 @@ namespace EasyBuildSQL
 
 		/// <summary>
 		/// Agrega una campo a la sentencia SQL
-		/// y crea un par�metro para la sentnecia SQL
+		/// y crea un parámetro para la sentnecia SQL
 		/// </summary>
 		/// <param name="Name">Nombre del atributo en la sentencia SQL</param>
-		/// <param name="Parameter">Nombre del par�metro a ser asignado en la sentencia SQL</param>
+		/// <param name="Parameter">Nombre del parámetro a ser asignado en la sentencia SQL</param>
 		/// <param name="Type">Tipo del dato</param>
 		/// <param name="Value">Valor del campo</param>
-		/// <param name="Large">Tama�o del campo</param>
+		/// <param name="Large">Tamaño del campo</param>
 		public void AddField(string Name, string Parameter, DbType Type, object Value, int Large)
 		{
 			this.Add(Name, Parameter);
@@ -199,12 +199,12 @@ namespace EasyBuildSQL
 
 		/// <summary>
 		/// Agrega una campo a la sentencia SQL
-		/// y crea un par�metro para la sentnecia SQL
+		/// y crea un parámetro para la sentnecia SQL
 		/// </summary>
 		/// <param name="Name">Nombre del campo a ser asignado en la sentncia SQL</param>
 		/// <param name="Type">Tipo del dato</param>
 		/// <param name="Value">Valor del campo</param>
-		/// <param name="Large">Tama�o del campo</param>
+		/// <param name="Large">Tamaño del campo</param>
 		public void AddField(string Name, DbType Type, object Value, int Large)
 		{
 			AddField(Name, Name, Type, Value, Large);
@@ -212,7 +212,7 @@ namespace EasyBuildSQL
 
 		/// <summary>
 		/// Agrega una campo a la sentencia SQL
-		/// y crea un par�metro para la sentnecia SQL
+		/// y crea un parámetro para la sentnecia SQL
 		/// </summary>
 		/// <param name="Name">Nombre del campo a ser asignado en la sentencia SQL</param>
 		/// <param name="Type">Tipo del dato</param>
@@ -224,10 +224,10 @@ namespace EasyBuildSQL
 
 		/// <summary>
 		/// Agrega una campo a la sentencia SQL
-		/// y crea un par�metro para la sentnecia SQL
+		/// y crea un parámetro para la sentnecia SQL
 		/// </summary>
 		/// <param name="Name">Nombre del campo a ser asignado en la sentencia SQL</param>
-		/// <param name="Parameter">Nombre del par�metro a ser asignado en la sentencia SQL</param>
+		/// <param name="Parameter">Nombre del parámetro a ser asignado en la sentencia SQL</param>
 		/// <param name="Type">Tipo del dato</param>
 		/// <param name="Value">Valor del campo</param>
 		public void AddField(string Name, string Parameter, DbType Type, object Value)
@@ -238,8 +238,8 @@ namespace EasyBuildSQL
 		/// <summary>
 		/// Introduce un BLOB determinado por un archivo
 		/// </summary>
-		/// <param name="Field">Campo donde se especificar� el dato BLOB</param>
-		/// <param name="Parameter">Par�metro SQL para ser utilizado</param>
+		/// <param name="Field">Campo donde se especificará el dato BLOB</param>
+		/// <param name="Parameter">Parámetro SQL para ser utilizado</param>
 		/// <param name="FileName">Nombre completo del archivo que contiene el dato BLOB</param>
 		public void AddBLOB(string Field, string Parameter, string FileName)
 		{
@@ -265,7 +265,7 @@ namespace EasyBuildSQL
 		/// <summary>
 		/// Introduce un BLOB determinado por un archivo
 		/// </summary>
-		/// <param name="Field">Campo donde se especificar� el dato BLOB</param>
+		/// <param name="Field">Campo donde se especificará el dato BLOB</param>
 		/// <param name="FileName">Nombre completo del archivo que contiene el dato BLOB</param>
 		public void AddBLOB(string Field, string FileName)
 		{
@@ -275,9 +275,9 @@ namespace EasyBuildSQL
 		/// <summary>
 		/// Introduce un BLOB determinado por un flujo de datos
 		/// </summary>
-		/// <param name="Field">Campo donde se especificar� el dato BLOB</param>
-		/// <param name="Parameter">Par�metro SQL para ser utilizado</param>
-		/// <param name="Stream">Flujo de informaci�n del archivo que contiene el dato BLOB</param>
+		/// <param name="Field">Campo donde se especificará el dato BLOB</param>
+		/// <param name="Parameter">Parámetro SQL para ser utilizado</param>
+		/// <param name="Stream">Flujo de información del archivo que contiene el dato BLOB</param>
 		public void AddBLOB(string Field, string Parameter, Stream Stream)
 		{
 			DbParameter objParam = CreateParameter(Parameter, DbType.Binary, null);
@@ -295,8 +295,8 @@ namespace EasyBuildSQL
 		/// <summary>
 		/// Introduce un BLOB determinado por un flujo de datos
 		/// </summary>
-		/// <param name="Field">Campo donde se especificar� el dato BLOB</param>
-		/// <param name="Stream">Flujo de informaci�n del archivo que contiene el dato BLOB</param>
+		/// <param name="Field">Campo donde se especificará el dato BLOB</param>
+		/// <param name="Stream">Flujo de información del archivo que contiene el dato BLOB</param>
 		public void AddBLOB(string Field, Stream Stream)
 		{
 			AddBLOB(Field, Field, Stream);
@@ -305,8 +305,8 @@ namespace EasyBuildSQL
 		/// <summary>
 		/// Introduce un TEXTO determinado por un archivo
 		/// </summary>
-		/// <param name="Field">Campo donde se especificar� el dato BLOB</param>
-		/// <param name="Parameter">Par�metro SQL para ser utilizado</param>
+		/// <param name="Field">Campo donde se especificará el dato BLOB</param>
+		/// <param name="Parameter">Parámetro SQL para ser utilizado</param>
 		/// <param name="FileName">Nombre completo del archivo que contiene el dato BLOB</param>
 		public void AddTEXT(string Field, string Parameter, string FileName)
 		{
@@ -328,7 +328,7 @@ namespace EasyBuildSQL
 		/// <summary>
 		/// Introduce un TEXTO determinado por un archivo
 		/// </summary>
-		/// <param name="Field">Campo donde se especificar� el dato BLOB</param>
+		/// <param name="Field">Campo donde se especificará el dato BLOB</param>
 		/// <param name="FileName">Nombre completo del archivo que contiene el dato BLOB</param>
 		public void AddTEXT(string Field, string FileName)
 		{
@@ -338,7 +338,7 @@ namespace EasyBuildSQL
 		/// <summary>
 		/// Inserta el valor de NULO para el campo de la tabla especificado
 		/// </summary>
-		/// <param name="Field">Campo donde se especificar� el valor NULO</param>
+		/// <param name="Field">Campo donde se especificará el valor NULO</param>
 		public void AddNULL(string Field)
 		{
 			string Valor = null;
@@ -357,7 +357,7 @@ namespace EasyBuildSQL
 		/// <summary>
 		/// Inserta el valor de GETDATE para el campo de la tabla especificado
 		/// </summary>
-		/// <param name="Field">Campo donde se especificar� el valor GETDATE</param>
+		/// <param name="Field">Campo donde se especificará el valor GETDATE</param>
 		public void AddGETDATE(string Field)
 		{
 			string Valor = null;
@@ -374,9 +374,9 @@ namespace EasyBuildSQL
 		}
 				
 		/// <summary>
-		/// A�ade al sql la funci�n de obtener identifcaci�n para el campo especificado
+		/// Añade al sql la función de obtener identifcación para el campo especificado
 		/// </summary>
-		/// <param name="Field">Campo donde se especificar� el IDENTITY</param>
+		/// <param name="Field">Campo donde se especificará el IDENTITY</param>
 		public void AddIdentity(string Field)
 		{
             switch (fDBType)

@@ -24,7 +24,7 @@ namespace EasyBuildSQL
 		}
 		
 		/// <summary>
-		/// Cadena de condici�n de la sentencia
+		/// Cadena de condición de la sentencia
 		/// </summary>
 		public string Condition
 		{
@@ -46,9 +46,9 @@ namespace EasyBuildSQL
 		}
 
         /// <summary>
-        /// A�ade una cl�usula a la condici�n de la sentencia SQL
+        /// Añade una cláusula a la condición de la sentencia SQL
         /// </summary>
-        /// <param name="Clause">Nombre del campo o cl�usula a aplicarse en la sentencia SQL</param>
+        /// <param name="Clause">Nombre del campo o cláusula a aplicarse en la sentencia SQL</param>
 		public void AddCondition(string Clause)
 		{
 			if (fCondition == null)
@@ -62,10 +62,10 @@ namespace EasyBuildSQL
 		}
 		
 		/// <summary>
-		/// A�ade un campo a la sentencia SQL
+		/// Añade un campo a la sentencia SQL
 		/// con la bandera para indicar si es literal el valor del campo
 		/// </summary>
-		/// <param name="Field">Nombre del campo donde se colocar� el valor</param>
+		/// <param name="Field">Nombre del campo donde se colocará el valor</param>
 		/// <param name="Parameter">Valor del campo</param>
 		/// <param name="isLiteral">Indica si el valor del campo es un literal</param>
 		protected override void Add(string Field, string Parameter, bool isLiteral)

@@ -6,7 +6,7 @@ using System.Data.Common;
 namespace EasyBuildSQL
 {
 	/// <summary>
-	/// Contiene las caracter�sticas de una clase que contiene una sentencia SQL
+	/// Contiene las características de una clase que contiene una sentencia SQL
 	/// </summary>
 	public abstract class SQLSentence
 	{
@@ -37,22 +37,22 @@ namespace EasyBuildSQL
 		}
 		
 		/// <summary>
-		/// A�ade al final de la sentencia SQL el texto especificado
+		/// Añade al final de la sentencia SQL el texto especificado
 		/// </summary>
-		/// <param name="SQL">Cadena que se desea a�adir al final de la sentencia SQL</param>
+		/// <param name="SQL">Cadena que se desea añadir al final de la sentencia SQL</param>
 		protected void AddText(string SQL)
 		{
 			fSentence.AppendLine(SQL);
 		}
 		
 		/// <summary>
-		/// Crea un par�metro de la sentencia SQL
+		/// Crea un parámetro de la sentencia SQL
 		/// </summary>
-		/// <param name="Name">Nombre del par�metro en la sentencia SQL</param>
-		/// <param name="Type">Tipo de dato en el que se convertir� el valor</param>
-		/// <param name="Value">Valor del par�metro</param>
-		/// <param name="Large">Tama�o del dato especificado</param>
-		/// <returns>El par�metro creado</returns>
+		/// <param name="Name">Nombre del parámetro en la sentencia SQL</param>
+		/// <param name="Type">Tipo de dato en el que se convertirá el valor</param>
+		/// <param name="Value">Valor del parámetro</param>
+		/// <param name="Large">Tamaño del dato especificado</param>
+		/// <returns>El parámetro creado</returns>
 		protected DbParameter CreateParameter(string Name, DbType Type, object Value, int Large)
 		{
 			DbParameter objParam = fCommand.CreateParameter();
@@ -72,11 +72,11 @@ namespace EasyBuildSQL
 		}
 		
 		/// <summary>
-		/// Crea un par�metro de la sentencia SQL
+		/// Crea un parámetro de la sentencia SQL
 		/// </summary>
-		/// <param name="Name">Nombre del par�metro en la sentencia SQL</param>
-		/// <param name="Type">Tipo de dato en el que se convertir� el valor</param>
-		/// <param name="Value">Valor del par�metro</param>
+		/// <param name="Name">Nombre del parámetro en la sentencia SQL</param>
+		/// <param name="Type">Tipo de dato en el que se convertirá el valor</param>
+		/// <param name="Value">Valor del parámetro</param>
 		protected DbParameter CreateParameter(string Name, DbType Type, object Value)
 		{
 			return CreateParameter(Name, Type, Value, 0);
@@ -89,7 +89,7 @@ namespace EasyBuildSQL
 	}
 
 	/// <summary>
-	/// Manipula instrucciones SQL b�sicas para la sentencia
+	/// Manipula instrucciones SQL básicas para la sentencia
 	/// </summary>
 	public class ebSQLSentence : SQLSentence
 	{
@@ -104,21 +104,21 @@ namespace EasyBuildSQL
 		}
 		
 		/// <summary>
-		/// A�ade al final de la sentencia SQL el texto especificado
+		/// Añade al final de la sentencia SQL el texto especificado
 		/// </summary>
-		/// <param name="SQL">Cadena que se desea a�adir al final de la sentencia SQL</param>
+		/// <param name="SQL">Cadena que se desea añadir al final de la sentencia SQL</param>
 		public void Add(string SQL)
 		{
 			base.AddText(SQL);
 		}
 		
 		/// <summary>
-		/// Crea un par�metro de la sentencia SQL
+		/// Crea un parámetro de la sentencia SQL
 		/// </summary>
-		/// <param name="Name">Nombre del par�metro en la sentencia SQL</param>
-		/// <param name="Type">Tipo de dato en el que se convertir� el valor</param>
-		/// <param name="Value">Valor del par�metro</param>
-		/// <param name="Large">Tama�o del campo especificado</param>
+		/// <param name="Name">Nombre del parámetro en la sentencia SQL</param>
+		/// <param name="Type">Tipo de dato en el que se convertirá el valor</param>
+		/// <param name="Value">Valor del parámetro</param>
+		/// <param name="Large">Tamaño del campo especificado</param>
 		/// <returns>Un objeto tipo DBParameter</returns>
 		public DbParameter AddParameter(string Name, DbType Type, object Value, int Large)
 		{
@@ -126,11 +126,11 @@ namespace EasyBuildSQL
 		}
 		
 		/// <summary>
-		/// Crea un par�metro de la sentencia SQL
+		/// Crea un parámetro de la sentencia SQL
 		/// </summary>
-		/// <param name="Name">Nombre del par�metro en la sentencia SQL</param>
-		/// <param name="Type">Tipo de dato en el que se convertir� el valor</param>
-		/// <param name="Value">Valor del par�metro</param>
+		/// <param name="Name">Nombre del parámetro en la sentencia SQL</param>
+		/// <param name="Type">Tipo de dato en el que se convertirá el valor</param>
+		/// <param name="Value">Valor del parámetro</param>
 		public DbParameter AddParameter(string Name, DbType Type, object Value)
 		{
 			return CreateParameter(Name, Type, Value, 0);

@@ -3,7 +3,7 @@ using System;
 namespace EasyBuildSQL
 {
 	/// <summary>
-	/// Contiene las caracter�sticas de una instrucci�n SQL de actualizaci�n de registro
+	/// Contiene las características de una instrucción SQL de actualización de registro
 	/// </summary>
 	public class ebUPDATE : ebDataModify
 	{
@@ -12,9 +12,9 @@ namespace EasyBuildSQL
         /// <summary>
         /// Crea un objeto ebUPDATE
         /// </summary>
-        /// <param name="Table">Tabla de la base de datos en la que se actualizar�n los datos</param>
+        /// <param name="Table">Tabla de la base de datos en la que se actualizarán los datos</param>
         /// <param name="UserName">Usuario</param>
-        /// <param name="Password">Contrase�a de acceso</param>
+        /// <param name="Password">Contraseña de acceso</param>
         /// <param name="DBName">Base de datos especificada</param>
         /// <param name="Server">Servidor a conectarse</param>
         /// <param name="DBType">Base de datos para la cual crear las sentencias</param>
@@ -29,7 +29,7 @@ namespace EasyBuildSQL
         /// <summary>
         /// Crea un objeto ebUPDATE desde un objeto con las credenciales de acceso a la base de datos
         /// </summary>
-        /// <param name="Table">Tabla de la base de datos en la que se actualizar�n los datos</param>
+        /// <param name="Table">Tabla de la base de datos en la que se actualizarán los datos</param>
         /// <param name="Credentials">Credenciales de acceso a la base de datos</param>
         public ebUPDATE(string Table, ConnectionCredentials Credentials)
             : base(Table, Credentials)
@@ -49,7 +49,7 @@ namespace EasyBuildSQL
 		}
 
         /// <summary>
-        /// Nombre de la cl�usula o campos tomados como referencia para actualizar los registros de la tabla
+        /// Nombre de la cláusula o campos tomados como referencia para actualizar los registros de la tabla
         /// </summary>
         public string Condition
 		{
@@ -64,10 +64,10 @@ namespace EasyBuildSQL
 		}
 
         /// <summary>
-        /// Ejecuta la instrucci�n SQL
+        /// Ejecuta la instrucción SQL
         /// </summary>
-        /// <returns>true: si la instrucci�n SQL se ejecuta correctamente
-        /// false: si la instrucci�n SQL no se ejecuta correctamente</returns>
+        /// <returns>true: si la instrucción SQL se ejecuta correctamente
+        /// false: si la instrucción SQL no se ejecuta correctamente</returns>
 		public override bool Execute()
 		{
 			try
